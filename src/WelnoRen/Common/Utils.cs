@@ -1,0 +1,40 @@
+using AutoMapper;
+using IxtelinEntities.Entities;
+using IxtelinEntities.Entities.Request;
+using IxtelinEntities.Entities.Response;
+using System;
+using System.Collections.Generic;
+
+namespace WelnoRen.Common
+{
+    public class Utils
+    {
+        public enum enumFilterOptions { all, designation, department, userRoles, skills }
+
+        public enum enumWebConfigAppSettings { AuthTokenExpiry }
+
+        public static bool IsValidLogin(string uname, string pass)
+        {
+            return true;
+        }
+
+        public static void AutoMapperConfig(IMapperConfigurationExpression cfg)
+        {
+            try
+            {
+                cfg.CreateMap<Employee, RequestEmployee>();
+                cfg.CreateMap<Employee, ResponseEmployee>();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        public List<T> PaginationResponse<T>(Page request, List<T> entity)
+        {
+            return null;
+        }
+
+    }
+}

@@ -1,0 +1,26 @@
+using IxtelinDataModel.UnitOfWork;
+using IxtelinEntities.Entities;
+using WelnoRen.IServices;
+
+namespace WelnoRen.Services
+{
+    public class UserServices : IUserServices
+    {
+        private UnitOfWork unitOfWork;
+        public UserServices(UnitOfWork _unitOfWork)
+        {
+            this.unitOfWork = _unitOfWork;
+        }
+
+        public int Authenticate(string userName, string password)
+        {
+            User _User = unitOfWork.UserRepository.GetFirst(x => x.UserName == userName && x.Password == password);
+            if (_User != null && _User.UserId > 0)
+            {
+                return _User.UserId;
+            }
+            return 0;
+        }
+
+    }
+}
