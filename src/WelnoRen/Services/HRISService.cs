@@ -5,7 +5,6 @@ using IxtelinEntities.Entities;
 using IxtelinEntities.Entities.Request;
 using WelnoRen.IServices;
 using System;
-using System.Data.Entity;
 using System.Transactions;
 
 namespace WelnoRen.Services
@@ -70,6 +69,30 @@ namespace WelnoRen.Services
                 else
                 {
                     return 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        public bool Delete(int id)
+        {
+            try
+            {
+                using (var scope = new TransactionScope())
+                {
+                    if (unitOfWork.EmployeeRepository.GetById(id) == null)
+                    {
+                        return false;
+                    }
+
+                    unitOfWork.EmployeeRepository.DeleteByCondition(x => x.EmpId == id);
+                    unitOfWork.Save();
+                    scope.Complete();
+
+                    return true;
                 }
             }
             catch (Exception ex)

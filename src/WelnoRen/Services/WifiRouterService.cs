@@ -29,6 +29,7 @@ namespace WelnoRen.Services
             try
             {
                 var routers = unitOfWork.WifiRouterRepository.GetAll().ToList();
+                Mapper.Reset();
                 Mapper.Initialize(cfg =>
                 {
                     cfg.CreateMap<WifiRouter, WifiRouterResponse>();
@@ -57,6 +58,7 @@ namespace WelnoRen.Services
                 var bssid = !string.IsNullOrEmpty(request.BSSID) ? request.BSSID.Trim() : string.Empty;
 
                 var response = unitOfWork.WifiRouterRepository.GetMany(x => x.MacAddress.Trim().Equals(macAddress) && x.BSSID.Equals(bssid));
+                Mapper.Reset();
                 Mapper.Initialize(cfg =>
                 {
                     cfg.CreateMap<WifiRouter, WifiRouterResponse>();
@@ -149,6 +151,7 @@ namespace WelnoRen.Services
                             unitOfWork.WifiRouterRepository.Update(wifirouter);
                             unitOfWork.Save();
                             ts.Complete();
+                            Mapper.Reset();
                             Mapper.Initialize(cfg =>
                             {
                                 cfg.CreateMap<WifiRouter, WifiRouterResponse>();

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using IxtelinEntities.Entities;
-using IxtelinDataModel.Logger;
 using IxtelinEntities.Entities.Request;
 using IxtelinEntities.Entities.Response;
-using IxtelinEntities.Entities.Request.HRIS;
 using System.Transactions;
 using WelnoRen.IServices;
 

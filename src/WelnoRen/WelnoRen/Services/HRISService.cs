@@ -168,6 +168,7 @@ namespace WelnoRen.Services
 
                     if (filterList!=null)
                     {
+                        Mapper.Reset();
                         Mapper.Initialize(x => Utils.AutoMapperConfig(x));
                         List<ResponseEmployee> filterEmployeeList = Mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
@@ -205,6 +206,7 @@ namespace WelnoRen.Services
                 {
                     return null;
                 }
+                Mapper.Reset();
                 Mapper.Initialize(x => Utils.AutoMapperConfig(x));
                 List<RequestEmployee> filterEmployeeList = Mapper.Map<List<Employee>, List<RequestEmployee>>(filterList);
 
@@ -246,6 +248,7 @@ namespace WelnoRen.Services
 
                     if (filterList != null)
                     {
+                        Mapper.Reset();
                         Mapper.Initialize(x => Utils.AutoMapperConfig(x));
                         List<ResponseEmployee> filterEmployeeList = Mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 

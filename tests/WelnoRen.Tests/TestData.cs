@@ -1,0 +1,24 @@
+using IxtelinDataModel.UnitOfWork;
+using IxtelinEntities.Entities.Request;
+using System.Linq;
+using WelnoRen.Services;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WelnoRen.Tests
+{
+    /// <summary>
+    /// Makes employees with ids that the shared test database does not hold yet.
+    /// </summary>
+    public static class TestData
+    {
+        private static int lastEmpId = new HRISService(new UnitOfWork()).GetAll(new Page()).employeeList.Select(e => e.EmpId).DefaultIfEmpty().Max();
+
+        public static int CreateEmployee(string name, int? designationId = null)
+        {
+            lastEmpId++;
+            return new HRISService(new UnitOfWork()).Create(new RequestEmployee { EmpId = lastEmpId, EmpCode = lastEmpId, Name = name + " " + lastEmpId, MasterDesignationId = designationId });
+        }
+    }
+}
