@@ -15,10 +15,15 @@ namespace WelnoRen.Tests
     {
         private static int lastEmpId = new HRISService(new UnitOfWork()).GetAll(new Page()).employeeList.Select(e => e.EmpId).DefaultIfEmpty().Max();
 
-        public static int CreateEmployee(string name, int? designationId = null)
+        public static RequestEmployee NewEmployee(string name)
         {
             lastEmpId++;
-            return new HRISService(new UnitOfWork()).Create(new RequestEmployee { EmpId = lastEmpId, EmpCode = lastEmpId, Name = name + " " + lastEmpId, MasterDesignationId = designationId });
+            return new RequestEmployee { EmpId = lastEmpId, EmpCode = lastEmpId, Name = name + " " + lastEmpId };
+        }
+
+        public static int CreateEmployee(string name)
+        {
+            return new HRISService(new UnitOfWork()).Create(NewEmployee(name));
         }
     }
 }

@@ -250,7 +250,7 @@ namespace WelnoRen.Services
                     }).OrderByDescending(y => y.appliedOn).Skip(request.pageSize * (request.pageNumber - 1))
                     .Take(request.pageSize).ToList();
 
-                int totalpages = leaveDetail.Count / request.pageSize;
+                int totalpages = (leaveDetail.Count - 1) / request.pageSize;
                 response.hasMorePages = (request.pageNumber - 1) < totalpages;
 
                 return response;
@@ -289,7 +289,7 @@ namespace WelnoRen.Services
                     }).OrderByDescending(x => x.appliedOn).Skip(request.pageSize * (request.pageNumber - 1))
                     .Take(request.pageSize).ToList();
 
-                int totalpages = leaveDetail.Count / request.pageSize;
+                int totalpages = (leaveDetail.Count - 1) / request.pageSize;
                 response.hasMorePages = (request.pageNumber - 1) < totalpages;
 
                 return response;

@@ -85,7 +85,7 @@ namespace WelnoRen.Services
                     if (request.pageNumber > 0)
                     {
                         hrisResponse.employeeList = query.Skip(request.pageSize * (request.pageNumber - 1)).Take(request.pageSize).ToList();
-                        totalPages = (query.Count() / request.pageSize);
+                        totalPages = ((query.Count() - 1) / request.pageSize);
                         hrisResponse.hasMorePages = ((request.pageNumber - 1) < totalPages) ? true : false;
                     }
                     else

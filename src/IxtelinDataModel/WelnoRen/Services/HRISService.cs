@@ -97,7 +97,7 @@ namespace WelnoRen.Services
                     if (request.pageNumber > 0)
                     {
                         response.employeeList = responseEmployee.Skip(request.pageSize * (request.pageNumber - 1)).Take(request.pageSize).ToList();
-                        totalPages = responseEmployee.Count / request.pageSize;
+                        totalPages = (responseEmployee.Count - 1) / request.pageSize;
                         response.hasMorePages = request.pageNumber - 1 < totalPages;
                     }
                     else

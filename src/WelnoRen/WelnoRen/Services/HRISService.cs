@@ -224,7 +224,7 @@ namespace WelnoRen.Services
         {
             if(!String.IsNullOrEmpty(userName) ||  !String.IsNullOrEmpty(password))
             {
-                Employee  employee = unitOfWork.EmployeeRepository.GetFirst(x => x.UserName.Equals(userName, StringComparison.OrdinalIgnoreCase) 
+                Employee  employee = unitOfWork.EmployeeRepository.GetFirst(x => string.Equals(x.UserName, userName, StringComparison.OrdinalIgnoreCase) 
                 && x.Password == password);
 
                 if(employee != null && employee.EmpId>0)
