@@ -187,15 +187,10 @@ namespace WelnoRen.Tests
         public void AuthenticateAnswersTheEmpIdAndZeroForAWrongPasswordBesideAnEmployeeWithoutUserName()
         {
             TestData.CreateEmployee("No user name");
-            int empId = TestData.CreateEmployee("Signing in");
-            var unitOfWork = new UnitOfWork();
-            var employee = unitOfWork.EmployeeRepository.GetById(empId);
-            employee.UserName = "user" + empId;
-            employee.Password = "secret";
-            unitOfWork.Save();
+            int empId = TestData.CreateEmployeeWithLogin("secret");
 
-            Assert.Equal(empId, NewService().Authenticate("USER" + empId, "secret"));
-            Assert.Equal(0, NewService().Authenticate("user" + empId, "wrong"));
+            Assert.Equal(empId, NewService().Authenticate("LOGIN" + empId, "secret"));
+            Assert.Equal(0, NewService().Authenticate("login" + empId, "wrong"));
         }
 
         [Fact]

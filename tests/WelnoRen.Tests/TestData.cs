@@ -25,5 +25,19 @@ namespace WelnoRen.Tests
         {
             return new HRISService(new UnitOfWork()).Create(NewEmployee(name));
         }
+
+        /// <summary>
+        /// Creates an employee whose UserName is "login" followed by its EmpId.
+        /// </summary>
+        public static int CreateEmployeeWithLogin(string password)
+        {
+            int empId = CreateEmployee("Login");
+            var unitOfWork = new UnitOfWork();
+            var employee = unitOfWork.EmployeeRepository.GetById(empId);
+            employee.UserName = "login" + empId;
+            employee.Password = password;
+            unitOfWork.Save();
+            return empId;
+        }
     }
 }

@@ -1,9 +1,12 @@
 using AutoMapper;
+using IxtelinDataModel.UnitOfWork;
 using IxtelinEntities.Entities;
 using IxtelinEntities.Entities.Request;
 using IxtelinEntities.Entities.Response;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using WelnoRen.Services;
 
 namespace WelnoRen.Common
 {
@@ -15,7 +18,7 @@ namespace WelnoRen.Common
 
         public static bool IsValidLogin(string uname, string pass)
         {
-            return true;
+            return new HRISService(new UnitOfWork()).Authenticate(uname, pass) > 0;
         }
 
         public static void AutoMapperConfig(IMapperConfigurationExpression cfg)
@@ -33,7 +36,7 @@ namespace WelnoRen.Common
 
         public List<T> PaginationResponse<T>(Page request, List<T> entity)
         {
-            return null;
+            return request.pageNumber > 0 ? entity.Skip(request.pageSize * (request.pageNumber - 1)).Take(request.pageSize).ToList() : entity;
         }
 
     }

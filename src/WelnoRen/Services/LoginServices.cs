@@ -22,7 +22,8 @@ namespace WelnoRen.Services
         {
             try
             {
-                return 0;
+                Employee employee = _unitOfWork.EmployeeRepository.GetFirst(x => string.Equals(x.UserName, uname, StringComparison.OrdinalIgnoreCase));
+                return employee != null ? employee.EmpId : 0;
 
             }
             catch (Exception ex)
