@@ -18,6 +18,11 @@ namespace Example
             int managerId = hrisService.Create(new RequestEmployee { EmpId = nextId, EmpCode = nextId, Name = "Asha Manager " + nextId });
             int employeeId = hrisService.Create(new RequestEmployee { EmpId = nextId + 1, EmpCode = nextId + 1, Name = "Ravi Employee " + (nextId + 1) });
             Console.WriteLine("Create: manager {0}, employee {1}", managerId, employeeId);
+            foreach (int id in new[] { managerId, employeeId })
+            {
+                var created = hrisService.GetById(id).employeeList[0];
+                Console.WriteLine("GetById({0}): {1}, code {2}", id, created.Name, created.EmpCode);
+            }
 
             var page = hrisService.GetAll(new Page { pageNumber = 1, pageSize = 10 });
             Console.WriteLine("GetAll page 1 ({0} employees, hasMorePages {1}):", page.employeeList.Count, page.hasMorePages);
