@@ -5,6 +5,7 @@ using IxtelinEntities.Entities.Request.WifiRouter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using WelnoRen.Services;
 using Xunit;
 
@@ -110,6 +111,7 @@ namespace WelnoRen.Tests
             int id = NewRouterService().Insert(router);
 
             Assert.Equal(router.WifiRouterName, Assert.Single(NewRouterService().GetAll(), r => r.WifiRouterId == id).WifiRouterName);
+            Parallel.For(0, 100, i => Assert.Contains(NewRouterService().GetAll(), r => r.WifiRouterId == id));
         }
 
         [Fact]
@@ -125,7 +127,7 @@ namespace WelnoRen.Tests
         }
 
         [Fact]
-        public void UpdateByConditionSavesEachRouterOfTheList()
+        public void UpdateByConditionSavesEachRouterOfTheListAndAddsOneWithoutAnId()
         {
             var first = NewRouter(1);
             var second = NewRouter(1);
@@ -133,10 +135,14 @@ namespace WelnoRen.Tests
             second.WifiRouterId = NewRouterService().Insert(second);
             first.IsApproved = true;
             second.IsApproved = true;
+            var added = NewRouter(1);
+            int countBefore = new UnitOfWork().WifiRouterRepository.GetAll().Count();
 
-            NewRouterService().UpdateByCondition(new List<WifiRouterRequest> { first, second });
+            NewRouterService().UpdateByCondition(new List<WifiRouterRequest> { first, second, added });
 
             var unitOfWork = new UnitOfWork();
+            Assert.Equal(countBefore + 1, unitOfWork.WifiRouterRepository.GetAll().Count());
+            Assert.NotNull(unitOfWork.WifiRouterRepository.GetFirst(r => r.MacAddress == added.MacAddress));
             Assert.True(unitOfWork.WifiRouterRepository.GetById(first.WifiRouterId).IsApproved);
             Assert.True(unitOfWork.WifiRouterRepository.GetById(second.WifiRouterId).IsApproved);
         }

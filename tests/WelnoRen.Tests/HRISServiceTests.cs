@@ -4,6 +4,7 @@ using IxtelinEntities.Entities.Request;
 using IxtelinEntities.Entities.Response;
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using WelnoRen.Services;
 using Xunit;
 
@@ -36,7 +37,7 @@ namespace WelnoRen.Tests
         }
 
         [Fact]
-        public void CreateThenGetByIdJoinsTheDesignationName()
+        public void CreateThenGetByIdJoinsTheDesignationNameAndNullForAnUnknownId()
         {
             var request = TestData.NewEmployee("Meera");
             request.MasterDesignationId = CreateDesignation("Architect");
@@ -47,6 +48,7 @@ namespace WelnoRen.Tests
             Assert.Equal(request.EmpId, employee.EmpId);
             Assert.Equal(request.Name, employee.Name);
             Assert.Equal("Architect", employee.Designation);
+            Assert.Null(NewService().GetById(-1));
         }
 
         [Fact]
@@ -148,6 +150,7 @@ namespace WelnoRen.Tests
 
             Assert.Equal(new[] { first.Name, second.Name }, byDesignation.employeeList.Select(e => e.Name).OrderBy(n => n));
             Assert.Equal(second.Name, Assert.Single(byDesignationAndDate.employeeList).Name);
+            Parallel.For(0, 100, i => Assert.Equal(2, NewService().Filter(new RequestEmployee { MasterDesignationId = designationId }).employeeList.Count));
         }
 
         [Fact]

@@ -65,7 +65,7 @@ namespace WelnoRen.Tests
             int empId = TestData.CreateEmployee("Token");
             Login login = NewLoginServices().GenerateToken(empId);
 
-            Assert.False(NewLoginServices().Kill(login.Token));
+            Assert.True(NewLoginServices().Kill(login.Token));
 
             Assert.Null(StoredToken(login.Token));
         }
@@ -78,7 +78,7 @@ namespace WelnoRen.Tests
             NewLoginServices().GenerateToken(empId);
             Login other = NewLoginServices().GenerateToken(TestData.CreateEmployee("Token"));
 
-            Assert.False(NewLoginServices().DeleteByUserId(empId));
+            Assert.True(NewLoginServices().DeleteByUserId(empId));
 
             Assert.Empty(new UnitOfWork().LoginRepository.GetMany(t => t.EmpId == empId));
             Assert.NotNull(StoredToken(other.Token));

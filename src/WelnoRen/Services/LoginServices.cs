@@ -46,7 +46,7 @@ namespace WelnoRen.Services
                         tr.Complete();
                     }
                 }
-                return _unitOfWork.LoginRepository.GetMany(x => x.EmpId == empId).Any();
+                return !_unitOfWork.LoginRepository.GetMany(x => x.EmpId == empId).Any();
             }
             catch (Exception ex)
             {
@@ -101,7 +101,7 @@ namespace WelnoRen.Services
                     tr.Complete();
                 }
 
-                return this._unitOfWork.LoginRepository.GetMany(t => t.Token == tokenId).Any();
+                return !this._unitOfWork.LoginRepository.GetMany(t => t.Token == tokenId).Any();
 
             }
             catch (Exception ex)

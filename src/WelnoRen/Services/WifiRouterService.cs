@@ -29,12 +29,11 @@ namespace WelnoRen.Services
             try
             {
                 var routers = unitOfWork.WifiRouterRepository.GetAll().ToList();
-                Mapper.Reset();
-                Mapper.Initialize(cfg =>
+                IMapper mapper = new MapperConfiguration(cfg =>
                 {
                     cfg.CreateMap<WifiRouter, WifiRouterResponse>();
-                });
-                var response = Mapper.Map<List<WifiRouter>, List<WifiRouterResponse>>(routers);
+                }).CreateMapper();
+                var response = mapper.Map<List<WifiRouter>, List<WifiRouterResponse>>(routers);
                 return response;
 
             }
@@ -58,12 +57,11 @@ namespace WelnoRen.Services
                 var bssid = !string.IsNullOrEmpty(request.BSSID) ? request.BSSID.Trim() : string.Empty;
 
                 var response = unitOfWork.WifiRouterRepository.GetMany(x => x.MacAddress.Trim().Equals(macAddress) && x.BSSID.Equals(bssid));
-                Mapper.Reset();
-                Mapper.Initialize(cfg =>
+                IMapper mapper = new MapperConfiguration(cfg =>
                 {
                     cfg.CreateMap<WifiRouter, WifiRouterResponse>();
-                });
-                return Mapper.Map<IEnumerable<WifiRouter>, IEnumerable<WifiRouterResponse>>(response);
+                }).CreateMapper();
+                return mapper.Map<IEnumerable<WifiRouter>, IEnumerable<WifiRouterResponse>>(response);
             }
             catch (Exception ex)
             {
@@ -151,12 +149,11 @@ namespace WelnoRen.Services
                             unitOfWork.WifiRouterRepository.Update(wifirouter);
                             unitOfWork.Save();
                             ts.Complete();
-                            Mapper.Reset();
-                            Mapper.Initialize(cfg =>
+                            IMapper mapper = new MapperConfiguration(cfg =>
                             {
                                 cfg.CreateMap<WifiRouter, WifiRouterResponse>();
-                            });
-                            return Mapper.Map<WifiRouter, WifiRouterResponse>(wifirouter);
+                            }).CreateMapper();
+                            return mapper.Map<WifiRouter, WifiRouterResponse>(wifirouter);
                         }
                     }
                 }
@@ -190,7 +187,7 @@ namespace WelnoRen.Services
                         OfficeId = x.OfficeId == 0 ? 1 : x.OfficeId,
                         UpdatedBy = x.UpdatedBy == 0 ? 1 : x.UpdatedBy,
                         UpdatedDate = DateTime.Now,
-                        WifiRouterId = x.WifiRouterId == 0 ? 1 : x.WifiRouterId,
+                        WifiRouterId = x.WifiRouterId,
                         WifiRouterName = x.WifiRouterName
                     });
                     using (TransactionScope ts = new TransactionScope())

@@ -20,6 +20,10 @@ namespace WelnoRen.Services
             try
             {
                 Employee emp = unitOfWork.EmployeeRepository.GetById(id);
+                if (emp == null)
+                {
+                    return null;
+                }
 
                 MasterDesignation designation = unitOfWork.MasterDesignationRepository.GetFirst(x => x.MasterDesignationId == emp.MasterDesignationId);
                 MasterDepartment department = unitOfWork.MasterDepartmentRepository.GetFirst(x => x.MasterDepartmentId == emp.MasterDepartmentId);
@@ -168,9 +172,8 @@ namespace WelnoRen.Services
 
                     if (filterList!=null)
                     {
-                        Mapper.Reset();
-                        Mapper.Initialize(x => Utils.AutoMapperConfig(x));
-                        List<ResponseEmployee> filterEmployeeList = Mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
+                        IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
+                        List<ResponseEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
                         HRISResponse filterResponse = new HRISResponse();
                         filterResponse.employeeList = new List<ResponseEmployee>();
@@ -206,9 +209,8 @@ namespace WelnoRen.Services
                 {
                     return null;
                 }
-                Mapper.Reset();
-                Mapper.Initialize(x => Utils.AutoMapperConfig(x));
-                List<RequestEmployee> filterEmployeeList = Mapper.Map<List<Employee>, List<RequestEmployee>>(filterList);
+                IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
+                List<RequestEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<RequestEmployee>>(filterList);
 
                 return new ResponseFilter() { 
                     employeeList = filterEmployeeList};
@@ -248,9 +250,8 @@ namespace WelnoRen.Services
 
                     if (filterList != null)
                     {
-                        Mapper.Reset();
-                        Mapper.Initialize(x => Utils.AutoMapperConfig(x));
-                        List<ResponseEmployee> filterEmployeeList = Mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
+                        IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
+                        List<ResponseEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
                         HRISResponse filterResponse = new HRISResponse();
                         filterResponse.employeeList = new List<ResponseEmployee>();
