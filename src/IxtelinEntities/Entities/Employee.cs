@@ -49,6 +49,6 @@ namespace IxtelinEntities.Entities
         public int ManagerId { get; set; }
 
         [ForeignKey("ManagerId")]
-        public virtual Employee Employee1 { get; set; }
+        public virtual Employee Manager { get; set; }
     }
 }

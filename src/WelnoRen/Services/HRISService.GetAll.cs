@@ -36,7 +36,7 @@ namespace WelnoRen.Services
                              join userRoleID in userRole on emp.MasterUserRoleId equals userRoleID.MasterUserRoleId
                              into resultUR
                              from ur in resultUR.DefaultIfEmpty()
-                             join empleymentStatusID in employementStatus on emp.MasterEmployementStatusId equals empleymentStatusID.MasterEmployementStatusId
+                             join employmentStatusID in employementStatus on emp.MasterEmployementStatusId equals employmentStatusID.MasterEmployementStatusId
                              into resultES
                              from es in resultES.DefaultIfEmpty()
                              join billingStatusID in billingStatus on emp.MasterBillingStatusId equals billingStatusID.MasterBillingStatusId

@@ -54,10 +54,10 @@ namespace WelnoRen.Services
             unitOfWork.MasterDesignationRepository.GetAll();
 
             return unitOfWork.EmployeeManagerMapRepository.GetMany(x => x.EmployeeId == empId)
-                .Select(manager => new Manager
+                .Select(map => new Manager
                 {
-                    mId = manager.Employee1.EmpId,
-                    name = manager.Employee1.Name
+                    mId = map.Manager.EmpId,
+                    name = map.Manager.Name
                 }).ToList();
         }
 

@@ -14,10 +14,10 @@ namespace WelnoRen.Services
 
         public int Authenticate(string userName, string password)
         {
-            User _User = unitOfWork.UserRepository.GetFirst(x => x.UserName == userName && x.Password == password);
-            if (_User != null && _User.UserId > 0)
+            User user = unitOfWork.UserRepository.GetFirst(x => x.UserName == userName && x.Password == password);
+            if (user != null && user.UserId > 0)
             {
-                return _User.UserId;
+                return user.UserId;
             }
             return 0;
         }
