@@ -176,7 +176,6 @@ namespace WelnoRen.Services
                         List<ResponseEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
                         HRISResponse filterResponse = new HRISResponse();
-                        filterResponse.employeeList = new List<ResponseEmployee>();
                         filterResponse.employeeList = filterEmployeeList;
 
                         return filterResponse;
@@ -254,7 +253,6 @@ namespace WelnoRen.Services
                         List<ResponseEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
                         HRISResponse filterResponse = new HRISResponse();
-                        filterResponse.employeeList = new List<ResponseEmployee>();
                         filterResponse.employeeList = filterEmployeeList;
 
                         return filterResponse;

@@ -86,7 +86,7 @@ namespace WelnoRen.Services
                     {
                         hrisResponse.employeeList = query.Skip(request.pageSize * (request.pageNumber - 1)).Take(request.pageSize).ToList();
                         totalPages = ((query.Count() - 1) / request.pageSize);
-                        hrisResponse.hasMorePages = ((request.pageNumber - 1) < totalPages) ? true : false;
+                        hrisResponse.hasMorePages = (request.pageNumber - 1) < totalPages;
                     }
                     else
                     {

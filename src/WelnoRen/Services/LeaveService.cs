@@ -36,8 +36,8 @@ namespace WelnoRen.Services
 
                 HolidayResponse response = new HolidayResponse()
                 {
-                    normalHolidays = holidays.Where(x => x.isOptional == false).Select(x => x).ToList(),
-                    optionalHolidays = holidays.Where(x => x.isOptional == true).Select(x => x).ToList()
+                    normalHolidays = holidays.Where(x => x.isOptional == false).ToList(),
+                    optionalHolidays = holidays.Where(x => x.isOptional == true).ToList()
                 };
 
                 return response;

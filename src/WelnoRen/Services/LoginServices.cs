@@ -125,8 +125,7 @@ namespace WelnoRen.Services
 
                 using (TransactionScope tr = new TransactionScope())
                 {
-                    string expiryvalue = ConfigurationManager.AppSettings["AuthTokenExpiry"];
-                    expiryvalue = expiryvalue != null ? expiryvalue : ConfigurationManager.AppSettings["AuthTokenExpiry"];
+                    string expiryvalue = ConfigurationManager.AppSettings[Utils.enumWebConfigAppSettings.AuthTokenExpiry.ToString()];
 
                     authTokenResult.ExpiresOn = DateTime.Now.AddSeconds(Convert.ToDouble(expiryvalue));
                     _unitOfWork.LoginRepository.Update(authTokenResult);
