@@ -15,6 +15,8 @@ namespace WelnoRen.Services
 {
     public partial class HRISService : IHRISService
     {
+        private static readonly IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
+
         public HRISResponse GetById(int id)
         {
             try
@@ -172,7 +174,6 @@ namespace WelnoRen.Services
 
                     if (filterList!=null)
                     {
-                        IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
                         List<ResponseEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
                         HRISResponse filterResponse = new HRISResponse();
@@ -208,7 +209,6 @@ namespace WelnoRen.Services
                 {
                     return null;
                 }
-                IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
                 List<RequestEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<RequestEmployee>>(filterList);
 
                 return new ResponseFilter() { 
@@ -249,7 +249,6 @@ namespace WelnoRen.Services
 
                     if (filterList != null)
                     {
-                        IMapper mapper = new MapperConfiguration(x => Utils.AutoMapperConfig(x)).CreateMapper();
                         List<ResponseEmployee> filterEmployeeList = mapper.Map<List<Employee>, List<ResponseEmployee>>(filterList);
 
                         HRISResponse filterResponse = new HRISResponse();

@@ -14,6 +14,10 @@ namespace WelnoRen.Services
     public class WifiRouterService : IWifiRouterService
     {
         private UnitOfWork unitOfWork;
+        private static readonly IMapper mapper = new MapperConfiguration(cfg =>
+        {
+            cfg.CreateMap<WifiRouter, WifiRouterResponse>();
+        }).CreateMapper();
 
         public WifiRouterService(UnitOfWork _unitOfWork)
         {
@@ -29,10 +33,6 @@ namespace WelnoRen.Services
             try
             {
                 var routers = unitOfWork.WifiRouterRepository.GetAll().ToList();
-                IMapper mapper = new MapperConfiguration(cfg =>
-                {
-                    cfg.CreateMap<WifiRouter, WifiRouterResponse>();
-                }).CreateMapper();
                 var response = mapper.Map<List<WifiRouter>, List<WifiRouterResponse>>(routers);
                 return response;
 
@@ -57,10 +57,6 @@ namespace WelnoRen.Services
                 var bssid = !string.IsNullOrEmpty(request.BSSID) ? request.BSSID.Trim() : string.Empty;
 
                 var response = unitOfWork.WifiRouterRepository.GetMany(x => x.MacAddress.Trim().Equals(macAddress) && x.BSSID.Equals(bssid));
-                IMapper mapper = new MapperConfiguration(cfg =>
-                {
-                    cfg.CreateMap<WifiRouter, WifiRouterResponse>();
-                }).CreateMapper();
                 return mapper.Map<IEnumerable<WifiRouter>, IEnumerable<WifiRouterResponse>>(response);
             }
             catch (Exception ex)
@@ -149,10 +145,6 @@ namespace WelnoRen.Services
                             unitOfWork.WifiRouterRepository.Update(wifirouter);
                             unitOfWork.Save();
                             ts.Complete();
-                            IMapper mapper = new MapperConfiguration(cfg =>
-                            {
-                                cfg.CreateMap<WifiRouter, WifiRouterResponse>();
-                            }).CreateMapper();
                             return mapper.Map<WifiRouter, WifiRouterResponse>(wifirouter);
                         }
                     }
